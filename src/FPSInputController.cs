@@ -55,7 +55,7 @@ public class FPSInputController : MonoBehaviour {
 			zoom_pressed ();
 			GameObject.FindGameObjectWithTag ("fade").SendMessage ("fade_in");
 			called = true;
-		} else if (zoom_slider.value <= 0.05f && called) {
+		} else if (zoom_slider.value < 0.05f && called) {
 			zoom_pressed ();	
 			GameObject.FindGameObjectWithTag ("fade").SendMessage ("fade_in");
 			called = false;

@@ -55,7 +55,7 @@ public class enemy_bullet_mover : MonoBehaviour {
 					gameObject.SendMessage ("show_explosion");
 					// Range(1, 5) yields 1 to 4, giving a one-in-four chance of 4 damage.
 					if (UnityEngine.Random.Range (1, 5) == 3 && GameObject.FindGameObjectWithTag ("Player") != null) {
-						player.SendMessage ("make_damage", 4);
+						player.SendMessage ("make_damage", 4f);
 					}
 				}
 				Destroy (gameObject);

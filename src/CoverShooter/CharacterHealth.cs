@@ -34,7 +34,7 @@ namespace CoverShooter
 	        Health = Mathf.Clamp(Health + Regeneration * Time.deltaTime, 0f, MaxHealth);
         }
 		
-		public void OnHitEdit(int damage)
+		public void OnHitEdit(float damage)
 		{
 			Deal(damage);
 		}
