@@ -117,7 +117,7 @@ class Program
 		}
 		tut.Zoom_tut();
 		tut.map_tut();
-		Console.WriteLine("J8 stage " + PlayerPrefs.GetInt("tut") + ", map panel " + tut.map_tut_panel.activeSelf + ", shoot panel " + tut.shoot_tut_panel.activeSelf);
+		Console.WriteLine("J8 stage " + PlayerPrefs.GetInt("tut") + ", map panel " + tut.map_tut_panel.activeSelf + ", shoot panel " + tut.shoot_tut_panel.activeSelf + ", zoom panel " + tut.zoom_btn_panel.activeSelf);
 		tut.complete_tut();
 		Console.WriteLine("J8 complete: tut " + PlayerPrefs.GetInt("tut") + ", tutorial shown " + tut.gameObject.activeSelf + ", running " + tutorial.is_tut_running);
 
@@ -183,6 +183,7 @@ class Program
 		motor._isInCornerAimState = false;
 		health.Deal(100);
 		Console.WriteLine("J2 final hit: health " + health.Health + ", alive " + motor.IsAlive);
+		Run(30);
 		health.Deal(10);
 		Console.WriteLine("J2 hit after death: health " + health.Health);
 	}

@@ -67,7 +67,7 @@ public class tutorial : MonoBehaviour {
 	public void Zoom_tut()
 	{
 		PlayerPrefs.SetInt ("tut", 4);
-		move_tut_panel.SetActive (false);
+		zoom_btn_panel.SetActive (false);
 		shoot_tut_panel.SetActive (true);
 	}
 	public void swicth_tut()

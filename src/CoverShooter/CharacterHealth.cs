@@ -30,8 +30,8 @@ namespace CoverShooter
 		
         private void LateUpdate()
         {
-	        // At 5 per second and a 0.02 s frame this adds 0.1.
-	        Health = Mathf.Clamp(Health + Regeneration * Time.deltaTime, 0f, MaxHealth);
+	        // At 5 per second and a 0.02 s frame this adds 0.1; a dead character does not regenerate.
+	        Health = Mathf.Clamp(Health + (Health > 0f ? Regeneration * Time.deltaTime : 0f), 0f, MaxHealth);
         }
 		
 		public void OnHitEdit(float damage)
