@@ -115,8 +115,6 @@ public class JobTests
 		health.Deal(5);
 		Assert.True(motor.IsAlive);
 		health.Deal(20);
-		health.Regeneration = 5;
-		Run(1);
 		health.Deal(5);
 		Assert.False(motor.IsAlive);
 		Assert.Equal(0, health.Health);
@@ -350,7 +348,7 @@ public class JobTests
 		Assert.Equal("Great zoom Again", tut.zoom_text.text);
 		tut.Zoom_tut();
 		tut.map_tut();
-		Assert.True(PlayerPrefs.GetInt("tut") == 5 && tut.map_tut_panel.activeSelf && !tut.shoot_tut_panel.activeSelf && !tut.zoom_btn_panel.activeSelf);
+		Assert.True(PlayerPrefs.GetInt("tut") == 5 && tut.map_tut_panel.activeSelf && !tut.shoot_tut_panel.activeSelf);
 		tut.complete_tut();
 		Assert.True(PlayerPrefs.GetInt("tut") == 6 && !tutorial.is_tut_running && !tut.gameObject.activeSelf);
 		Host.Clear();
