@@ -4,10 +4,10 @@ namespace CoverShooter
 {
     public class CharacterHealth : MonoBehaviour 
     {
-        private bool once = false;
-        private bool once1 = false;
-        private bool once2 = false;
-        private bool once3 = false;
+        private bool below_70_played = false;
+        private bool below_30_played = false;
+        private bool below_10_played = false;
+        private bool below_85_played = false;
 
         [Tooltip("Current health of the character.")]
         [Range(0f, 100f)]
@@ -22,10 +22,10 @@ namespace CoverShooter
 
         private void Start()
         {
-	        once = false;
-			once1 = false;
-			once2 = false;
-			once3 = false;
+	        below_70_played = false;
+			below_30_played = false;
+			below_10_played = false;
+			below_85_played = false;
         }
 		
         private void LateUpdate()
@@ -60,37 +60,37 @@ namespace CoverShooter
 			
 			// One hit can cross several thresholds, and each crossed line is sent in order, so a
 			// hit from 100 to 25 sends 8, 5, then 6.
-			if(Health < 85f && !once3)
+			if(Health < 85f && !below_85_played)
 			{
 				if(GameObject.FindGameObjectWithTag("interactive_sound") != null)
 				{
 					GameObject.FindGameObjectWithTag("interactive_sound").SendMessage("play_mans_left", 8);
 				}
-				once3 = true;
+				below_85_played = true;
 			}
-			if(Health < 70f && !once)
+			if(Health < 70f && !below_70_played)
 			{
 				if(GameObject.FindGameObjectWithTag("interactive_sound") != null)
 				{
 					GameObject.FindGameObjectWithTag("interactive_sound").SendMessage("play_mans_left", 5);
 				}
-				once = true;
+				below_70_played = true;
 			}
-			if(Health < 30f && !once1)
+			if(Health < 30f && !below_30_played)
 			{
 				if(GameObject.FindGameObjectWithTag("interactive_sound") != null)
 				{
 					GameObject.FindGameObjectWithTag("interactive_sound").SendMessage("play_mans_left", 6);
 				}
-				once1 = true;
+				below_30_played = true;
 			}
-			if(Health < 10f && !once2)
+			if(Health < 10f && !below_10_played)
 			{
 				if(GameObject.FindGameObjectWithTag("interactive_sound") != null)
 				{
 					GameObject.FindGameObjectWithTag("interactive_sound").SendMessage("play_mans_left", 7);
 				}
-				once2 = true;
+				below_10_played = true;
 			}
             // Only the hit that reaches zero sends OnDead, since later calls return at the top.
             // Health may sit below zero until LateUpdate clamps it.
