@@ -9,14 +9,11 @@ public class GunHanddle : MonoBehaviour{
     public float ZoomFOV = 20;
     float normalFOV;
     bool zoomed;
-    [HideInInspector]
-    int temp;
 
     void Start(){
 
         // Always starts on gun index 0; the GunIndex field is not read here.
-        temp = 0;
-        SwitchGun(temp);
+        SwitchGun(0);
 
     }
 

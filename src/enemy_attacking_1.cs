@@ -250,8 +250,7 @@ public class enemy_attacking_1 : MonoBehaviour {
 		anim_controller.SetFloat ("rand_running", (0));
 	}
 	public void request_for_next_attacking_pos () {
-		Transform temp = attacking_pos_class.array_class_of_trans [my_spawn_id_is].trasn [0];
-		next_pos_is (temp, 1);
+		next_pos_is (attacking_pos_class.array_class_of_trans [my_spawn_id_is].trasn [0], 1);
 	}
 
 	public void next_pos_is(Transform target_transform_is, int next_pos_number)

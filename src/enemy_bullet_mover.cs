@@ -94,12 +94,11 @@ public class enemy_bullet_mover : MonoBehaviour {
 
 	public void define_damage()
 	{
-		int temp = GameManager.level_no;
 		if (on_boat) {
 			damage = 100;
 		} else {
 			// Integer halving clamped to 1..3: levels 0–3 deal 1, 4–5 deal 2, 6+ deal 3.
-			damage = Mathf.Clamp (temp / 2, 1, 3);
+			damage = Mathf.Clamp (GameManager.level_no / 2, 1, 3);
 		}
 	}
 
