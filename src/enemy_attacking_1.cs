@@ -40,7 +40,7 @@ public class enemy_attacking_1 : MonoBehaviour {
 	private Vector3 temp_pos;
 	private bool pos_bool = true;
 	private int pos_int_count;
-	private int temp;
+	private int frames_in_state;
 	private bool wait;
 	private RaycastHit hit;
 	private bool no_player;
@@ -118,12 +118,12 @@ public class enemy_attacking_1 : MonoBehaviour {
 						anim_controller.SetBool ("Idle", false);
 					// Each frame spent in the state counts up; past max_shooting_allowed the end
 					// check takes over on the next frame.
-					if (temp <= max_shooting_allowed) {
-						temp++;
+					if (frames_in_state <= max_shooting_allowed) {
+						frames_in_state++;
 					} else {
 							temp_pos = new Vector3 (cam_transform.position.x + UnityEngine.Random.Range (-max_shooting_allowed, max_shooting_allowed), cam_transform.position.y + UnityEngine.Random.Range (-max_shooting_allowed, max_shooting_allowed), cam_transform.position.z);
 							wait_for_anim_start = false;
-							temp = 0;
+							frames_in_state = 0;
 
 						if (no_player) {
 							gameObject.SendMessage ("player_find");
@@ -151,7 +151,7 @@ public class enemy_attacking_1 : MonoBehaviour {
 								GameObject bullet = Instantiate (bullet_prefab, bullet_fire_pos.position, Quaternion.identity);
 								enemy_alarm_manager.bullets_count_enemy++;
 								enemy_alarm_manager_obj.SendMessage ("check_for_sound");
-								enemy_bullet_mover temp2 = bullet.GetComponent<enemy_bullet_mover> ();
+								enemy_bullet_mover bullet_mover = bullet.GetComponent<enemy_bullet_mover> ();
 								StartCoroutine (flash_the_muzzel ());
 								if ( GameObject.FindGameObjectWithTag("interactive_sound") != null) {
 									GameObject.FindGameObjectWithTag("interactive_sound").SendMessage("play_fire_sound");
@@ -159,7 +159,7 @@ public class enemy_attacking_1 : MonoBehaviour {
 
 								bullet_count++;
 								// Aims at a random one of the player's pos_to_shoot_heli points.
-								temp2.target = player_transform.GetComponent<player_damage_controller> ().pos_to_shoot_heli [UnityEngine.Random.Range (0, player_transform.GetComponent<player_damage_controller> ().pos_to_shoot_heli.Length)].transform.position;
+								bullet_mover.target = player_transform.GetComponent<player_damage_controller> ().pos_to_shoot_heli [UnityEngine.Random.Range (0, player_transform.GetComponent<player_damage_controller> ().pos_to_shoot_heli.Length)].transform.position;
 
 							}
 						}
