@@ -194,9 +194,9 @@ public class enemy_attacking_1 : MonoBehaviour {
 		is_running = false;
 		// The integer overload excludes the upper bound, so this is 1 or 2.
 		max_shooting_allowed =UnityEngine.Random.Range(1, 3);
-		anim_controller.SetBool ("hide", (true));
-		anim_controller.SetBool ("attack", (true));
-		anim_controller.SetBool ("shoot", (true));
+		anim_controller.SetBool ("hide", true);
+		anim_controller.SetBool ("attack", true);
+		anim_controller.SetBool ("shoot", true);
 
 		waiting_end_state = true;
 		wait_for_anim_start = true;
@@ -227,9 +227,9 @@ public class enemy_attacking_1 : MonoBehaviour {
 					current_state_name = states [0];
 				} else {
 					shoot_counter = 0;
-					anim_controller.SetBool ("shoot", (false));
+					anim_controller.SetBool ("shoot", false);
 					wait = false;
-					anim_controller.SetBool ("attack", (false));
+					anim_controller.SetBool ("attack", false);
 					waiting_end_state = true;
 					wait_for_anim_start = true;
 					current_state_name = states [1];
@@ -238,7 +238,7 @@ public class enemy_attacking_1 : MonoBehaviour {
 				start_attack ();
 			} else if (current_state_name == states [2]) {
 				is_running = true;
-				anim_controller.SetBool ("being_hit", (false));
+				anim_controller.SetBool ("being_hit", false);
 			}
 		}
 	}
@@ -246,8 +246,8 @@ public class enemy_attacking_1 : MonoBehaviour {
 	public void move_to_next_pos()
 	{
 		is_running = true;
-		anim_controller.SetBool ("running", (true));
-		anim_controller.SetFloat ("rand_running", (0));
+		anim_controller.SetBool ("running", true);
+		anim_controller.SetFloat ("rand_running", 0);
 	}
 	public void request_for_next_attacking_pos () {
 		next_pos_is (attacking_pos_class.array_class_of_trans [my_spawn_id_is].trasn [0], 1);
@@ -265,19 +265,19 @@ public class enemy_attacking_1 : MonoBehaviour {
 		// flag is pulsed for 0.2 s without interrupting the attack.
 		if (is_running) {
 			is_running = false;
-			anim_controller.SetBool ("being_hit", (true));
+			anim_controller.SetBool ("being_hit", true);
 			waiting_end_state = true;
 			wait_for_anim_start = true;
 			current_state_name = states [2];
 		} else {
-			anim_controller.SetBool ("being_hit", (true));
+			anim_controller.SetBool ("being_hit", true);
 			Invoke ("make_hit_false", 0.2f);
 		}
 	}
 
 	public void make_hit_false()
 	{
-		anim_controller.SetBool ("being_hit", (false));
+		anim_controller.SetBool ("being_hit", false);
 	}
 	/// <summary>
 	/// Returns the first clip with a matching name, or null when the animator is null or nothing
