@@ -107,84 +107,84 @@ class Program
 		tut.zoom_text = Make("zoom_text").AddComponent<Text>();
 
 		Run(1);
-		Console.WriteLine("J8 first launch: switch panel " + tut.switch_tut_panel.activeSelf + ", tut " + PlayerPrefs.GetInt("tut") + ", running " + tutorial.is_tut_running);
+		Console.WriteLine("first launch: switch panel " + tut.switch_tut_panel.activeSelf + ", tut " + PlayerPrefs.GetInt("tut") + ", running " + tutorial.is_tut_running);
 		tut.swicth_tut();
 		tut.move_tut();
 		for (int i = 0; i < 4; i++)
 		{
 			tut.change_text();
-			Console.WriteLine("J8 zoom text: " + tut.zoom_text.text);
+			Console.WriteLine("zoom text: " + tut.zoom_text.text);
 		}
 		tut.Zoom_tut();
 		tut.map_tut();
-		Console.WriteLine("J8 stage " + PlayerPrefs.GetInt("tut") + ", map panel " + tut.map_tut_panel.activeSelf + ", shoot panel " + tut.shoot_tut_panel.activeSelf + ", zoom panel " + tut.zoom_btn_panel.activeSelf);
+		Console.WriteLine("stage " + PlayerPrefs.GetInt("tut") + ", map panel " + tut.map_tut_panel.activeSelf + ", shoot panel " + tut.shoot_tut_panel.activeSelf + ", zoom panel " + tut.zoom_btn_panel.activeSelf);
 		tut.complete_tut();
-		Console.WriteLine("J8 complete: tut " + PlayerPrefs.GetInt("tut") + ", tutorial shown " + tut.gameObject.activeSelf + ", running " + tutorial.is_tut_running);
+		Console.WriteLine("complete: tut " + PlayerPrefs.GetInt("tut") + ", tutorial shown " + tut.gameObject.activeSelf + ", running " + tutorial.is_tut_running);
 
-		Console.WriteLine("J5 gun " + guns.GunIndex + ": rifle " + guns.Guns[0].activeSelf + ", sniper " + guns.Guns[1].activeSelf);
+		Console.WriteLine("gun " + guns.GunIndex + ": rifle " + guns.Guns[0].activeSelf + ", sniper " + guns.Guns[1].activeSelf);
 		guns.SwitchGun();
-		Console.WriteLine("J5 switched to gun " + guns.GunIndex + ": rifle " + guns.Guns[0].activeSelf + ", sniper " + guns.Guns[1].activeSelf);
+		Console.WriteLine("switched to gun " + guns.GunIndex + ": rifle " + guns.Guns[0].activeSelf + ", sniper " + guns.Guns[1].activeSelf);
 		input.zoom_slider.value = 0.5f;
 		Run(1);
-		Console.WriteLine("J4 slider up: field of view " + camera.fieldOfView + ", gun shown " + guns.Guns[1].activeSelf + ", fade alpha " + fade_group.alpha);
+		Console.WriteLine("slider up: field of view " + camera.fieldOfView + ", gun shown " + guns.Guns[1].activeSelf + ", fade alpha " + fade_group.alpha);
 		Run(29);
 		input.zoom_slider.value = 0;
 		Run(1);
-		Console.WriteLine("J4 slider down: field of view " + camera.fieldOfView + ", gun shown " + guns.Guns[1].activeSelf + ", fade alpha " + fade_group.alpha);
+		Console.WriteLine("slider down: field of view " + camera.fieldOfView + ", gun shown " + guns.Guns[1].activeSelf + ", fade alpha " + fade_group.alpha);
 		gui.Mode = InGameGUI.Modes.Pause;
 		input.zoom_slider.value = 0.5f;
 		Run(1);
-		Console.WriteLine("J4 slider up while paused: field of view " + camera.fieldOfView + " (ignored)");
+		Console.WriteLine("slider up while paused: field of view " + camera.fieldOfView + " (ignored)");
 		input.zoom_slider.value = 0;
 		gui.Mode = InGameGUI.Modes.Main;
 		input.zoom_pressed();
 		guns.ZoomAdjust(-5);
-		Console.WriteLine("J5 zoom button and adjust by -5: field of view " + camera.fieldOfView);
+		Console.WriteLine("zoom button and adjust by -5: field of view " + camera.fieldOfView);
 		guns.Reload();
-		Console.WriteLine("J5 reload: field of view " + camera.fieldOfView + ", gun shown " + guns.Guns[1].activeSelf);
+		Console.WriteLine("reload: field of view " + camera.fieldOfView + ", gun shown " + guns.Guns[1].activeSelf);
 
 		float z = soldier.transform.position.z;
 		enemy.play_hit_2();
 		Run(15);
-		Console.WriteLine("J6 hit while running at z " + z + ", running again after its hit_state, at z " + soldier.transform.position.z);
+		Console.WriteLine("hit while running at z " + z + ", running again after its hit_state, at z " + soldier.transform.position.z);
 		while (!animator.GetBool("attack"))
 			Run(1);
-		Console.WriteLine("J6 at its spot: " + (Vector3.Distance(soldier.transform.position, spot.position) <= 0.2f));
+		Console.WriteLine("at its spot: " + (Vector3.Distance(soldier.transform.position, spot.position) <= 0.2f));
 		Run(60);
 		enemy.play_hit_2();
-		Console.WriteLine("J6 hit while shooting: being_hit " + animator.GetBool("being_hit"));
+		Console.WriteLine("hit while shooting: being_hit " + animator.GetBool("being_hit"));
 		Run(60);
-		Console.WriteLine("J6 being_hit " + animator.GetBool("being_hit") + "; shots " + enemy_alarm_manager.bullets_count_enemy + ", alarmed " + enemy_alarm_manager.enemy_alarmed);
-		Console.WriteLine("J7 health after the soldier's bullets at level 0: " + health.Health);
+		Console.WriteLine("being_hit " + animator.GetBool("being_hit") + "; shots " + enemy_alarm_manager.bullets_count_enemy + ", alarmed " + enemy_alarm_manager.enemy_alarmed);
+		Console.WriteLine("health after the soldier's bullets at level 0: " + health.Health);
 		GameManager.level_no = 8;
 		Run(120);
-		Console.WriteLine("J7 health after more bullets at level 8: " + health.Health + "; shots " + enemy_alarm_manager.bullets_count_enemy);
+		Console.WriteLine("health after more bullets at level 8: " + health.Health + "; shots " + enemy_alarm_manager.bullets_count_enemy);
 		enemy.make_shoot_true();
 		Run(60);
 		int shots = enemy_alarm_manager.bullets_count_enemy;
 		Run(60);
-		Console.WriteLine("J6 make_shoot_true: idle " + animator.GetBool("Idle") + ", shots in the last second " + (enemy_alarm_manager.bullets_count_enemy - shots));
-		Console.WriteLine("J6 clip fire: " + enemy_attacking_1.GetAnimationClipFromAnimatorByName(animator, "fire").name);
+		Console.WriteLine("make_shoot_true: idle " + animator.GetBool("Idle") + ", shots in the last second " + (enemy_alarm_manager.bullets_count_enemy - shots));
+		Console.WriteLine("clip fire: " + enemy_attacking_1.GetAnimationClipFromAnimatorByName(animator, "fire").name);
 
 		GameObject.Instantiate(rocket, new Vector3(0, 0, 30), Quaternion.identity).GetComponent<enemy_bullet_mover>().target = damage.pos_to_shoot_heli[1].transform.position;
 		Run(30);
-		Console.WriteLine("J7 rocket: health " + health.Health + ", hit effect " + effects.hit_effect.activeSelf + ", explosion " + (GameObject.FindGameObjectWithTag("explosion") != null));
+		Console.WriteLine("rocket: health " + health.Health + ", hit effect " + effects.hit_effect.activeSelf + ", explosion " + (GameObject.FindGameObjectWithTag("explosion") != null));
 
 		health.Deal(30);
-		Console.WriteLine("J2 hit for 30: health " + health.Health);
+		Console.WriteLine("hit for 30: health " + health.Health);
 		health.Regeneration = 5;
 		Run(30);
-		Console.WriteLine("J1 half a second of regeneration at 5: health " + health.Health);
+		Console.WriteLine("half a second of regeneration at 5: health " + health.Health);
 		health.restore_health();
-		Console.WriteLine("J3 restored: health " + health.Health);
+		Console.WriteLine("restored: health " + health.Health);
 		motor._isInCornerAimState = true;
 		health.Deal(50);
-		Console.WriteLine("J2 hit while aiming from a corner: health " + health.Health);
+		Console.WriteLine("hit while aiming from a corner: health " + health.Health);
 		motor._isInCornerAimState = false;
 		health.Deal(100);
-		Console.WriteLine("J2 final hit: health " + health.Health + ", alive " + motor.IsAlive);
+		Console.WriteLine("final hit: health " + health.Health + ", alive " + motor.IsAlive);
 		Run(30);
 		health.Deal(10);
-		Console.WriteLine("J2 hit after death: health " + health.Health);
+		Console.WriteLine("hit after death: health " + health.Health);
 	}
 }
